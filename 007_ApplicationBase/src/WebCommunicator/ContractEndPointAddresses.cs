@@ -1,0 +1,15 @@
+namespace ApplicationBase.WebCommunicator
+{
+    internal static class ContractEndPointAddresses
+    {
+        /// <summary>
+        /// Requests go to the full address returned below, which already contains this domain.
+        /// </summary>
+        private const string DomainAddress = "https://www.quadetia.com";
+
+        public static string GetEndPointAddressFromContract()
+        {
+            return "https://www.quadetia.com/AppBackEndApi/ProductUserInteraction/v1/";
+        }
+    }
+}
