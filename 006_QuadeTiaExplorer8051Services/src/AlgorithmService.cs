@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using QuadeTia.Explorer8051.Domain.BOs.Constants;
 using QuadeTia.Explorer8051.Domain.BOs.DTOs;
 using QuadeTia.Explorer8051.Domain.BOs.Entities;
 using QuadeTia.Explorer8051.Domain.BOs.LogicalModels;
