@@ -108,6 +108,7 @@ namespace QuadeTia.Explorer8051.Services
                 // opcode. It is shared across records by ref, so an instruction that ends one
                 // record carries its operand count into the next record.
                 int trackerToCalculateIfTheCodeIsData = 0;
+                Instruction ownerInstruction = null;
                 //This methode parses and return the ParseResult 
                 for (int i = 0; i < hexFileObject.TotalRecords; i++)
                 {
@@ -126,7 +127,7 @@ namespace QuadeTia.Explorer8051.Services
                             // Each address in the record is decoded in file order, and decoding
                             // depends on the shared tracker. Reordering these calls would shift
                             // which bytes count as opcodes and which count as operands.
-                            ParsedSingleLineForMemoryView memoryView = prepareAParsedLine(record.AddressListHex[countCode], hexFileObject, ref trackerToCalculateIfTheCodeIsData);
+                            ParsedSingleLineForMemoryView memoryView = prepareAParsedLine(record.AddressListHex[countCode], hexFileObject, ref trackerToCalculateIfTheCodeIsData, ref ownerInstruction);
                             // A header row goes in front of the byte row whenever the address
                             // starts a record, or is address 0000.
                             if (memoryView.IsStartOfBlock)
@@ -208,6 +209,7 @@ namespace QuadeTia.Explorer8051.Services
                 Array.Sort(hexFileObject.RecordStartAddresses);
                 cancellationToken.ThrowIfCancellationRequested();
                 int trackerToCalculateIfTheCodeIsData = 0;
+                Instruction ownerInstruction = null;
                 //This methode parses and return the ParseResult 
                 for (int i = 0; i < hexFileObject.CoveredBytes; i++)
                 {
@@ -216,7 +218,7 @@ namespace QuadeTia.Explorer8051.Services
                     // the file does not fill. A gap has an empty HexCode and is decoded as opcode
                     // "00".
                     string inAddressInHex = convertDecimalTo4DigitHex(i);
-                    ParsedSingleLineForMemoryView memoryView = prepareAParsedLine(inAddressInHex, hexFileObject, ref trackerToCalculateIfTheCodeIsData);
+                    ParsedSingleLineForMemoryView memoryView = prepareAParsedLine(inAddressInHex, hexFileObject, ref trackerToCalculateIfTheCodeIsData, ref ownerInstruction);
                     // Return the Progress
                     progress.Report(((i + 1) * 100) / hexFileObject.CoveredBytes);
                     outputRecords.Add(memoryView);
@@ -239,7 +241,7 @@ namespace QuadeTia.Explorer8051.Services
         /// <param name="hexFileObject">The hex file object.</param>
         /// <param name="trackerToCalculateIfTheCodeIsData">The tracker to calculate if the code is data.</param>
         /// <returns></returns>
-        private ParsedSingleLineForMemoryView prepareAParsedLine(string hexAddress, HexFile hexFileObject, ref int trackerToCalculateIfTheCodeIsData)
+        private ParsedSingleLineForMemoryView prepareAParsedLine(string hexAddress, HexFile hexFileObject, ref int trackerToCalculateIfTheCodeIsData, ref Instruction ownerInstruction)
         {
             ParsedSingleLineForMemoryView parsedLineForMemoryView = new ParsedSingleLineForMemoryView { HexAddress = hexAddress };
             // Address 0000 always counts as a block start, even when no record begins there. The
@@ -270,6 +272,7 @@ namespace QuadeTia.Explorer8051.Services
                 // Sets the number of operand bytes that follow. For example, a 3-byte instruction
                 // sets the tracker to 2, and the next two bytes are then marked as data.
                 trackerToCalculateIfTheCodeIsData = tempInstruction.NBytes - 1;
+                ownerInstruction = tempInstruction;
                 parsedLineForMemoryView.IsData = false;
             }
             else
@@ -279,10 +282,9 @@ namespace QuadeTia.Explorer8051.Services
                 //check whether it is a SFR or an Sbit ,populate the datamarker and markerdescription
                 SFR tempSfr = _sfrRepository.GetSFRByAddress(parsedLineForMemoryView.HexCode);
                 SBit tempSBit = _sbitRepository.GetSbitByAddress(parsedLineForMemoryView.HexCode);
-                // This looks up the operand byte's own value as an opcode, not the opcode that
-                // owns it. The SFR and sbit checks below then test that looked-up instruction's
-                // Operands and NBytes.
-                Instruction tempInstruction = _instructionRepository.GetInstructionByHexCode(parsedLineForMemoryView.HexCode);
+                // The SFR and sbit checks below test the Operands and NBytes of the opcode that owns
+                // this operand byte.
+                Instruction tempInstruction = ownerInstruction;
                 // If instructions has 2 bytes then the SFR will occupy the second byte
                 // If instructions has 3 bytes then the SFR will occupy either second byte or third byte 
                 if (tempSfr != null && tempInstruction.Operands.Contains("data addr"))
