@@ -61,7 +61,7 @@ namespace ApplicationBase.Services {
                 }
             }
             else {
-                if (CustomMessageBox.Question("There is a new version (" + updateCheckInfo.NewVersion + ") available for download. Do you want to get the new version now ?", "Get the latest version") == MessageBoxResult.Yes) {
+                if (CustomMessageBox.Question("There is a new version (" + updateCheckInfo.NewVersion + ") available for download. Do you want to get the new version now ?", "Get the latest version") == CustomMessageBoxResult.True) {
                     Helpers.OpenWebPage(BusinessResourceFactory.MyAccountUrl);
                 }
             }
@@ -95,7 +95,7 @@ namespace ApplicationBase.Services {
 
 
         public static void DeActivateLicense(IApplicationBaseWindow baseWindow) {
-            if (CustomMessageBox.Confirm("Are you sure that you want to deactivate the installed License Key ?", "Confirm") == MessageBoxResult.Yes) {
+            if (CustomMessageBox.Confirm("Are you sure that you want to deactivate the installed License Key ?", "Confirm") == CustomMessageBoxResult.True) {
                 try {
                     string licenseFilePath = ProductService.GetLicenseKeyFilePath(QuadeTiaApplication.Current.ProductInfo.ProductKey);
                     if (File.Exists(licenseFilePath)) {

@@ -122,7 +122,7 @@ namespace ApplicationBase.ViewModels
         /// </summary>
         private void doCancel()
         {
-            if (CustomMessageBox.Confirm("Are you sure you want to cancel downloading ?", "Cancel Confirmation") == CustomMessageBoxResult.Yes)
+            if (CustomMessageBox.Confirm("Are you sure you want to cancel downloading ?", "Cancel Confirmation") == CustomMessageBoxResult.True)
                 _webClient.CancelAsync();
         }
 

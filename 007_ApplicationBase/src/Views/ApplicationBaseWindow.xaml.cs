@@ -842,6 +842,7 @@ namespace ApplicationBase.Views
 		private void btnNumberConverter_Click(object sender, RoutedEventArgs e)
 		{
 			var numberConverter = new ApplicationBase.Tools.NumberConverter();
+			numberConverter.DataContext = new NumberConverterViewModel();
 			numberConverter.Owner = this;
 			numberConverter.Show();
 		}

@@ -13,6 +13,14 @@ namespace ApplicationBase.Views
            InitializeComponent();
         }
         /// <summary>
+        /// Closes the window with true, the caller's cue to run the installer.
+        /// </summary>
+        private void btnInstall_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+
+        /// <summary>
         /// Nothing needs releasing when this window unloads.
         /// </summary>
         private void Window_Unloaded(object sender, RoutedEventArgs e)

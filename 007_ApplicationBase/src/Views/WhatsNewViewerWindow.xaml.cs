@@ -13,6 +13,14 @@ namespace ApplicationBase.Views
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Accepting the update closes the window with true, the caller's cue to download it.
+        /// </summary>
+        private void btnDownload_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+
         private void Window_Unloaded(object sender, RoutedEventArgs e)
         {
 

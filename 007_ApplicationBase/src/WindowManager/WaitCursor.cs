@@ -1,0 +1,25 @@
+using System;
+using System.Windows.Input;
+
+namespace ApplicationBase.WindowManager
+{
+    /// <summary>
+    /// Shows the wait cursor over the whole application until disposed, then restores the cursor
+    /// that was set before.
+    /// </summary>
+    public class WaitCursor : IDisposable
+    {
+        private readonly Cursor _previousCursor;
+
+        public WaitCursor()
+        {
+            _previousCursor = Mouse.OverrideCursor;
+            Mouse.OverrideCursor = Cursors.Wait;
+        }
+
+        public void Dispose()
+        {
+            Mouse.OverrideCursor = _previousCursor;
+        }
+    }
+}
