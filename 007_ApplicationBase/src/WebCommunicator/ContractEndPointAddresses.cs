@@ -9,7 +9,7 @@ namespace ApplicationBase.WebCommunicator
 
         public static string GetEndPointAddressFromContract()
         {
-            return "https://www.quadetia.com/AppBackEndApi/ProductUserInteraction/v1/";
+            return System.Environment.GetEnvironmentVariable("QUADETIA_SERVICE_URL") ?? "https://www.quadetia.com/AppBackEndApi/ProductUserInteraction/v1/";
         }
     }
 }
