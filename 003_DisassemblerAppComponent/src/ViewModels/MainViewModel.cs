@@ -304,7 +304,7 @@ namespace Disassembler.AppComponent.ViewModels
         {
             get
             {
-                return _parseHexFileCommand ?? (_parseHexFileCommand = new RelayCommand(() =>
+                return _parseHexFileCommand ?? (_parseHexFileCommand = new RelayCommand(async () =>
                 {
                     // While a run is busy the same command acts as Cancel: it signals the token
                     // and starts nothing new.
@@ -338,13 +338,11 @@ namespace Disassembler.AppComponent.ViewModels
                             .Select(x => x.TaskCancelState)
                             .Single();
 
-                    // Both methods are async void and return at their first await, so the two jobs
-                    // run at the same time and these calls do not wait for either one.
-                    parseHexFile(false);
-                    generateMemoryMap(false);
+                    // The two jobs run at the same time; the command waits until both have ended.
+                    await System.Threading.Tasks.Task.WhenAll(parseHexFile(false), generateMemoryMap(false));
 
-                    // This runs straight after the jobs start, not when they finish, so the busy
-                    // flag and the button return to their idle state while work is still running.
+                    // This runs when both jobs have finished, failed or been cancelled, so the
+                    // button shows Cancel Parsing while work is still running.
                     _isParsingBusy = false;
                     ParseButtonModel =
                         _imageButtonsWithDefaultAndBusyStates.Where(x => x.Name == imageButtonNames.Parse)
@@ -361,9 +359,9 @@ namespace Disassembler.AppComponent.ViewModels
         /// <summary>
         /// Parses the loaded hex text in the background and publishes the parsed view. The command
         /// validates the text itself, so it passes false to skip a second check. Any exception is
-        /// shown in a message box, because async void cannot pass it to a caller.
+        /// shown in a message box, so the returned task never faults.
         /// </summary>
-        private async void parseHexFile(bool validateHexContent = true)
+        private async System.Threading.Tasks.Task parseHexFile(bool validateHexContent = true)
         {
 
             try
@@ -413,7 +411,7 @@ namespace Disassembler.AppComponent.ViewModels
         /// Builds the memory map the same way parseHexFile builds the parsed view, and also
         /// switches the selected tab to the memory map.
         /// </summary>
-        private async void generateMemoryMap(bool validateHexContent = true)
+        private async System.Threading.Tasks.Task generateMemoryMap(bool validateHexContent = true)
         {
 
             try
