@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Disassembler.AppComponent.ViewModels.DialogViewModels;
 using QuadeTia.Explorer8051.Domain.BOs.LogicalModels;
 using QuadeTia.Explorer8051.Domain.Services;
 using QuadeTia.Explorer8051.Factories;
@@ -71,6 +72,15 @@ namespace QuadeTia.Explorer8051.Tests
             Assert.Contains("A,data addr", instructions.GetOperandsForMnemonic("MOV"));
             Assert.Equal("11100101", Algorithm.ConvertHexToFormattedBinaryNumber("E5", 8));
             Assert.Contains(byHex.Description, CommonServiceLocator.Resolve<IReportingService>().GenerateInstructionDescription(byHex));
+        }
+
+        [Fact]
+        public void InstructionReferenceWindow_FindsALowOpcodeByBinaryCode()
+        {
+            var window = new AssemblyReferenceViewModel { SelectedBinaryCode = "00000001" };
+
+            Assert.Equal("AJMP", window.SelectedMnemonic);
+            Assert.Equal("01", window.SelectedHexCode);
         }
 
         [Theory]

@@ -190,12 +190,12 @@ namespace Disassembler.AppComponent.ViewModels.DialogViewModels
                     _typingBinary = true;
                     try
                     {
-                        // Binary text is turned into hex before the lookup, for example "10000000"
-                        // becomes "80". Empty input falls back to "00", and text that is not
-                        // binary throws and is reported below.
+                        // Binary text is turned into two-digit hex before the lookup, for example
+                        // "10000000" becomes "80" and "00000001" becomes "01". Empty input falls back
+                        // to "00", and text that is not binary throws and is reported below.
                         var hexCode = string.IsNullOrWhiteSpace(value)
                             ? "00"
-                            : Convert.ToString(Convert.ToInt64(value, 2), 16);
+                            : Convert.ToString(Convert.ToInt64(value, 2), 16).PadLeft(2, '0');
                         var theInstruction = _instructionSetService.GetInstructionByHexCode(hexCode);
                         updatePropertiesForInstruction(theInstruction);
                     }
