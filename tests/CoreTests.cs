@@ -97,8 +97,13 @@ namespace QuadeTia.Explorer8051.Tests
         public void HexFile_RulesOnWholeFiles()
         {
             Assert.False(new HexFile(":04000000E590F5A0F2\r\n").IsValid);
-            Assert.False(new HexFile(Program.Replace("\r\n", "\n")).IsValid);
+            Assert.True(new HexFile(Program.Replace("\r\n", "\n")).IsValid);
+            Assert.False(new HexFile(":00\r\n:00000001FF").IsValid);
             Assert.False(new HexFile(null).IsValid);
+            // An extended linear address record carries no code: sizes and the address map ignore it.
+            var extended = new HexFile(":020000040000FA\r\n" + Program);
+            Assert.Equal(new[] { 6, 10 }, new[] { extended.SizeInByte, extended.CoveredBytes });
+            Assert.Equal("E5", extended.AddressAndCodePairs["0000"]);
             Assert.Throws<ArgumentException>(() => new HexFile(":0100040000FB\r\n:0100040000FB\r\n:00000001FF"));
         }
 

@@ -72,10 +72,9 @@ namespace QuadeTia.Explorer8051.Domain.BOs.LogicalModels
             RecordsList = null;
             try
             {
-                // Records are split only on CRLF, so a file with bare LF line endings stays one
-                // record and fails validation.
+                // Records are split on CRLF or on a bare LF.
                 RecordsList = Regex.Split(_hexContent,
-                                          "\\r\\n",
+                                          "\\r?\\n",
                                           RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Singleline);
             }
             catch
@@ -94,8 +93,8 @@ namespace QuadeTia.Explorer8051.Domain.BOs.LogicalModels
 
         private int getSize()
         {
-            // Sums the byte-count field of every record; the end-of-file record adds 0.
-            return RecordsList.Sum(mRecord => Convert.ToInt32(mRecord.Substring(1, 2), 16));
+            // Sums the byte-count field of every data record; other record types hold no code.
+            return RecordsList.Sum(mRecord => mRecord.Substring(7, 2) == "00" ? Convert.ToInt32(mRecord.Substring(1, 2), 16) : 0);
         }
 
 

@@ -48,7 +48,9 @@ namespace QuadeTia.Explorer8051.Domain.BOs.LogicalModels
 
                 CheckSum = record.Substring(record.Length - 2, 2);
 
-                populateCodeList(m_dataString);
+                // Only a data record holds code; the payload of an address record (02-05) is not
+                // code at its address field.
+                populateCodeList(RecordType == "00" ? m_dataString : string.Empty);
 
                 populateAddressListAll();
             }
@@ -85,7 +87,8 @@ namespace QuadeTia.Explorer8051.Domain.BOs.LogicalModels
             if (_recordString == ":00000001FF")
                 return true;
 
-            if (!_recordString.StartsWith(":"))
+            // A record shorter than colon, count, address, type and checksum is rejected too.
+            if (!_recordString.StartsWith(":") || _recordString.Length < 11)
                 return false;
 
             // Only a complete sum that is a multiple of 256 passes, which is a zero result from
