@@ -16,6 +16,7 @@ namespace Disassembler.AppComponent.Behaviors
         protected override void OnAttached()
         {
             AssociatedObject.PreviewTextInput += OnPreviewTextInput;
+            AssociatedObject.PreviewKeyDown += OnPreviewKeyDown;
             DataObject.AddPastingHandler(AssociatedObject, OnClipboardPaste);
         }
 
@@ -37,6 +38,15 @@ namespace Disassembler.AppComponent.Behaviors
             if (validate(e.Text) == false)
             {
                 // Marking the input handled drops the keystroke before it reaches the text box.
+                e.Handled = true;
+            }
+        }
+
+        private void OnPreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            // The space key raises no PreviewTextInput, so it is checked here.
+            if (e.Key == Key.Space && validate(" ") == false)
+            {
                 e.Handled = true;
             }
         }
@@ -104,12 +114,13 @@ namespace Disassembler.AppComponent.Behaviors
 
                             foreach (char c in arrcharactersAllow)
                             {
+                                // ']', '\\', '^' and '-' are escaped so they stand for themselves
+                                // in the character class.
+                                if ("]\\^-".IndexOf(c) >= 0)
+                                    formattedAllowedCharacters.Append('\\');
                                 formattedAllowedCharacters.Append(c);
                             }
 
-                            // Each character is placed in a character class unescaped, so
-                            // characters such as ']', '\\', '^' or '-' take on their class
-                            // meaning.
                             regexPattern = string.Format(@"^[{0}]*$", formattedAllowedCharacters);
                         }
 

@@ -391,8 +391,8 @@ namespace Disassembler.AppComponent.ViewModels
                     }
 
                     // When this job finishes and the memory map is still null, the bar stays
-                    // visible; once both results are set it is hidden.
-                    ShowProgressBar = !ShowProgressBar || MemoryMapResultModel == null || ParsedResultModel == null;
+                    // visible; once both results are set, or the other job has hidden it, it is hidden.
+                    ShowProgressBar = ShowProgressBar && (MemoryMapResultModel == null || ParsedResultModel == null);
                 }));
             }
             catch (OperationCanceledException e)
@@ -438,7 +438,7 @@ namespace Disassembler.AppComponent.ViewModels
                         MemoryMapResultModel.SelectedAddress = theResult.RecordStartAddresses[0];
                     }
 
-                    ShowProgressBar = !ShowProgressBar || MemoryMapResultModel == null || ParsedResultModel == null;
+                    ShowProgressBar = ShowProgressBar && (MemoryMapResultModel == null || ParsedResultModel == null);
                 }));
             }
             catch (OperationCanceledException e)
