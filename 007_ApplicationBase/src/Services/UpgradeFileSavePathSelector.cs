@@ -21,7 +21,7 @@ namespace ApplicationBase.Services {
                 }
             }
             else {
-                var downloadFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyComputer);
+                var downloadFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
                 SaveFileDialog dialog = getSaveFileDialogForInstaller(downloadFolder, newVersionDownloadUrl);
                 installerSavePath = dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
             }

@@ -87,11 +87,16 @@ namespace ApplicationBase.ViewModels
                 return;
 
             _savingSettings = true;
-
-            _appSettings.CheckForUpdateAutomatically = value;
-            ProductService.SaveAppSettings(_appSettings, _productKey);
-
-            _savingSettings = false;
+            try
+            {
+                _appSettings.CheckForUpdateAutomatically = value;
+                ProductService.SaveAppSettings(_appSettings, _productKey);
+            }
+            finally
+            {
+                // A failed save clears the guard too, so later changes are still saved.
+                _savingSettings = false;
+            }
         }
 
         public string VersionNumber
