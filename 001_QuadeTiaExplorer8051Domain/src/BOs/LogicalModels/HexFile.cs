@@ -93,8 +93,8 @@ namespace QuadeTia.Explorer8051.Domain.BOs.LogicalModels
 
         private int getSize()
         {
-            // Sums the byte-count field of every data record; other record types hold no code.
-            return RecordsList.Sum(mRecord => mRecord.Substring(7, 2) == "00" ? Convert.ToInt32(mRecord.Substring(1, 2), 16) : 0);
+            // Counts the code bytes of every record; only data records hold code.
+            return RecordsList.Sum(mRecord => new Record(mRecord).CodeList.Count);
         }
 
 
