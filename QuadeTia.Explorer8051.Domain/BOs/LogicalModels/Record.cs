@@ -97,11 +97,11 @@ namespace QuadeTia.Explorer8051.Domain.BOs.LogicalModels
             if (checksum != 0)
                 return false;
 
-            var v = Convert.ToInt32(_recordString.Substring(1,2), 16);
+            var byteCount = Convert.ToInt32(_recordString.Substring(1,2), 16);
             var recordData = _recordString.Substring(9, _recordString.Length - 11);
             // The data length must match the byte count, two hex digits per byte; for example a
             // count of 0x10 needs 32 digits.
-            return recordData.Trim().Length == (2*v);
+            return recordData.Trim().Length == (2*byteCount);
         }
 
         /// <summary>
