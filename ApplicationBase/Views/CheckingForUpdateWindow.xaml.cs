@@ -64,8 +64,8 @@ namespace ApplicationBase.Views
         private void turnToMessageBoxWithMessage(string message, Color fontColor)
         {
             // The brush is frozen so it can no longer change.
-            var convertFromString = new SolidColorBrush(fontColor);
-            convertFromString.Freeze();
+            var foregroundBrush = new SolidColorBrush(fontColor);
+            foregroundBrush.Freeze();
 
             progressRing.Visibility = Visibility.Hidden;
             txtBlockStatus.Text = message;
@@ -73,7 +73,7 @@ namespace ApplicationBase.Views
             // The negative top margin lifts the message into the space left by the hidden progress
             // ring.
             txtBlockStatus.Margin = new Thickness(0, -70, 0, 10);
-            txtBlockStatus.Foreground = convertFromString;
+            txtBlockStatus.Foreground = foregroundBrush;
             btnCancel.Content = "Ok";
         }
 
